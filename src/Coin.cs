@@ -49,8 +49,10 @@ public class Coin : MonoBehaviour
 			AudioSource.PlayClipAtPoint(coinsound, transform.position);
 			yield return new WaitForSeconds(0.5f);
 			renderer.enabled = false;
-			// The coin is counted only after both waits, about 0.7 s after contact.
+			// The coin is counted only after both waits, about 0.7 s after contact, and saved at once,
+			// since a death on a falling block saves the coins 0.5 s after landing.
 			counter.coin_count += 1;
+			PlayerPrefs.SetInt("coins", counter.coin_count);
 			counted = true;
 		}
 	}

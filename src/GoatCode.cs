@@ -207,9 +207,9 @@ public class GoatCode : MonoBehaviour
 	/// </summary>
 	public virtual void TapControls()
 	{
-		if (!(Input.touchCount > 0 && !move && !dead) && !animSM.GetBool("JumpLeft") && !animSM.GetBool("JumpRight"))
+		if (!(Input.touchCount > 0 && !move && !dead && !touchLastFrame) && !animSM.GetBool("JumpLeft") && !animSM.GetBool("JumpRight"))
 		{
-			touchLastFrame = false;
+			touchLastFrame = Input.touchCount > 0;
 			return;
 		}
 		if (Input.touchCount > 0)
@@ -441,6 +441,10 @@ public class GoatCode : MonoBehaviour
 			rigidbody.AddTorque(new Vector3(UnityEngine.Random.value, UnityEngine.Random.value, UnityEngine.Random.value) * 50f);
 			animSM.CrossFade("Fall", 0.33f);
 			PlayerPrefs.SetInt("coins", score.coin_count);
+			if (PlayerPrefs.GetInt("topscore") < score.count)
+			{
+				PlayerPrefs.SetInt("topscore", score.count);
+			}
 		}
 	}
 

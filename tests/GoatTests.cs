@@ -153,18 +153,19 @@ public class GoatTests
 	public void FallingBlockCracksThenDropsWithTheGoatOnIt()
 	{
 		Cube block = Put(1, 0, true);
+		goat.score.count = 2;
 		goat.score.coin_count = 3;
 		Program.Play("600 300");
 		Assert.True(Has(block, 0, "_Cracks") && Has(block, 1, "_Cracks"));
 		Assert.Same(block.fallingsound, AudioSource.lastClip);
 		Assert.True(block.rigidbody.isKinematic);
-		Assert.Equal(0, goat.score.count);
+		Assert.Equal(2, goat.score.count);
 		Program.Play("");
 		Assert.False(block.rigidbody.isKinematic);
 		Assert.True(block.rigidbody.useGravity);
 		Assert.Equal(0, goat.mapInt[1, 0]);
 		Assert.True(goat.dead);
-		Assert.Equal(3, PlayerPrefs.GetInt("coins"));
+		Assert.Equal((3, 2), (PlayerPrefs.GetInt("coins"), PlayerPrefs.GetInt("topscore")));
 	}
 
 	[Fact]
@@ -246,7 +247,7 @@ public class GoatTests
 		coin.SendMessage("OnTriggerEnter", goat.gameObject.GetComponent(typeof(Collider)));
 		Program.Play("");
 		Assert.False(coin.renderer.enabled);
-		Assert.Equal(1, goat.score.coin_count);
+		Assert.Equal((1, 1), (goat.score.coin_count, PlayerPrefs.GetInt("coins")));
 	}
 
 	[Fact]
