@@ -152,6 +152,7 @@ public class GoatTests
 	[Fact]
 	public void FallingBlockCracksThenDropsWithTheGoatOnIt()
 	{
+		Engine.objects.RemoveAll(thing => thing.GetComponent(typeof(Coin)) != null);
 		Cube block = Put(1, 0, true);
 		goat.score.count = 2;
 		goat.score.coin_count = 3;
