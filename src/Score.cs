@@ -40,7 +40,7 @@ public class Score : MonoBehaviour
 		}
 		count_text.text = count.ToString();
 		coin_text.text = coin_count.ToString();
-		top_text.text = Boo.Lang.Runtime.RuntimeServices.op_Addition("Best: ", topscore.ToString());
+		top_text.text = "Best: " + topscore;
 	}
 
 	public virtual void Main()
