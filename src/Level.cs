@@ -26,65 +26,64 @@ public class Level : MonoBehaviour
 
 	public virtual void Start()
 	{
-		int num = 50;
-		int num2 = 50;
+		int x = 50;
+		int z = 50;
 		// The start cell is marked without a block, so the walk never places one there.
-		map[num, num2] = 1;
+		map[x, z] = 1;
 		for (int i = 0; i < 1000; i++)
 		{
-			int num3 = (int)(UnityEngine.Random.value * 4f);
-			int num4 = num3;
-			if (num4 == 0)
+			int direction = (int)(UnityEngine.Random.value * 4f);
+			if (direction == 0)
 			{
-				num++;
+				x++;
 			}
-			else if (num4 == 1)
+			else if (direction == 1)
 			{
-				num2++;
+				z++;
 			}
-			else if (num4 == 2)
+			else if (direction == 2)
 			{
-				num--;
+				x--;
 			}
-			else if (num4 == 3)
+			else if (direction == 3)
 			{
-				num2--;
+				z--;
 			}
 			// The walk is clamped to 0..99, so it can run along the edges but never leaves the
 			// grid.
-			if (num > 99)
+			if (x > 99)
 			{
-				num = 99;
+				x = 99;
 			}
-			if (num2 > 99)
+			if (z > 99)
 			{
-				num2 = 99;
+				z = 99;
 			}
-			if (num < 0)
+			if (x < 0)
 			{
-				num = 0;
+				x = 0;
 			}
-			if (num2 < 0)
+			if (z < 0)
 			{
-				num2 = 0;
+				z = 0;
 			}
 			GameObject gameObject = null;
 			Cube cube = null;
-			GameObject gameObject3 = null;
+			GameObject coinObject = null;
 			Coin coin = null;
-			if (map[num, num2] == 0)
+			if (map[x, z] == 0)
 			{
-				map[num, num2] = 1;
+				map[x, z] = 1;
 				// About 80% plain blocks, 20% falling blocks raised by 0.4.
 				if (!(UnityEngine.Random.value >= 0.8f))
 				{
-					gameObject = (GameObject)UnityEngine.Object.Instantiate(blockPrefab, new Vector3(num - 50, 0f, num2 - 50), Quaternion.identity);
+					gameObject = (GameObject)UnityEngine.Object.Instantiate(blockPrefab, new Vector3(x - 50, 0f, z - 50), Quaternion.identity);
 					cube = (Cube)gameObject.GetComponent(typeof(Cube));
 					cube.counter = score;
 				}
 				else
 				{
-					gameObject = (GameObject)UnityEngine.Object.Instantiate(fallingBlock, new Vector3(num - 50, 0.4f, num2 - 50), Quaternion.identity);
+					gameObject = (GameObject)UnityEngine.Object.Instantiate(fallingBlock, new Vector3(x - 50, 0.4f, z - 50), Quaternion.identity);
 					cube = (Cube)gameObject.GetComponent(typeof(Cube));
 					cube.counter = score;
 				}
@@ -92,10 +91,10 @@ public class Level : MonoBehaviour
 				// About 1.3% of new blocks get a coin.
 				if (!(UnityEngine.Random.value <= 0.987f))
 				{
-					gameObject3 = (GameObject)UnityEngine.Object.Instantiate(coinPrefab, new Vector3(num - 50, 0.8f, num2 - 50), Quaternion.identity);
-					gameObject3.transform.Rotate(new Vector3(90f, 0f, 0f));
-					gameObject3.transform.parent = transform;
-					coin = (Coin)gameObject3.GetComponent(typeof(Coin));
+					coinObject = (GameObject)UnityEngine.Object.Instantiate(coinPrefab, new Vector3(x - 50, 0.8f, z - 50), Quaternion.identity);
+					coinObject.transform.Rotate(new Vector3(90f, 0f, 0f));
+					coinObject.transform.parent = transform;
+					coin = (Coin)coinObject.GetComponent(typeof(Coin));
 					coin.counter = score;
 				}
 			}
