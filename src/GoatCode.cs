@@ -78,12 +78,12 @@ public class GoatCode : MonoBehaviour
 				{
 					if (!(UnityEngine.Random.value <= 0.85f))
 					{
-						GameObject gameObject2 = null;
+						GameObject coinObject = null;
 						Coin coin = null;
 						// Coins appear on about 15% of blocks, one unit above the block top. Block
 						// height is i + j, which makes a staircase.
-						gameObject2 = (GameObject)UnityEngine.Object.Instantiate(coinPrefab, new Vector3(i, i + j + 1, j), Quaternion.identity);
-						coin = (Coin)gameObject2.GetComponent(typeof(Coin));
+						coinObject = (GameObject)UnityEngine.Object.Instantiate(coinPrefab, new Vector3(i, i + j + 1, j), Quaternion.identity);
+						coin = (Coin)coinObject.GetComponent(typeof(Coin));
 						coin.counter = score;
 					}
 					// About 20% of placed blocks are falling blocks.
@@ -473,20 +473,20 @@ public class GoatCode : MonoBehaviour
 	/// </summary>
 	public virtual bool KeyCombination(KeyCode code1, KeyCode code2)
 	{
-		bool flag = Input.GetKey(code1);
-		if (flag)
+		bool pressed = Input.GetKey(code1);
+		if (pressed)
 		{
-			flag = Input.GetKeyDown(code2);
+			pressed = Input.GetKeyDown(code2);
 		}
-		if (!flag)
+		if (!pressed)
 		{
-			flag = Input.GetKeyDown(code1);
-			if (flag)
+			pressed = Input.GetKeyDown(code1);
+			if (pressed)
 			{
-				flag = Input.GetKey(code2);
+				pressed = Input.GetKey(code2);
 			}
 		}
-		return flag;
+		return pressed;
 	}
 
 	public virtual void Main()
