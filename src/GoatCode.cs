@@ -59,8 +59,8 @@ public class GoatCode : MonoBehaviour
 	{
 		goatDir = 1;
 		// Both grids are 100 by 100, and Update treats any index outside 0..99 as falling off.
-		map = (Cube[,])Array.CreateInstance(typeof(Cube), new int[2] { 100, 100 });
-		mapInt = (int[,])Array.CreateInstance(typeof(int), new int[2] { 100, 100 });
+		map = new Cube[100, 100];
+		mapInt = new int[100, 100];
 	}
 
 	public virtual void Start()

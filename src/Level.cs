@@ -21,7 +21,7 @@ public class Level : MonoBehaviour
 
 	public Level()
 	{
-		map = (int[,])Array.CreateInstance(typeof(int), new int[2] { 100, 100 });
+		map = new int[100, 100];
 	}
 
 	public virtual void Start()

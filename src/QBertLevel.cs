@@ -16,7 +16,7 @@ public class QBertLevel : MonoBehaviour
 
 	public QBertLevel()
 	{
-		map = (GameObject[,])Array.CreateInstance(typeof(GameObject), new int[2] { 10, 10 });
+		map = new GameObject[10, 10];
 	}
 
 	public virtual void Start()
