@@ -76,7 +76,7 @@ public class GoatCode : MonoBehaviour
 				// (0,0) have somewhere to land.
 				if (UnityEngine.Random.value < 0.75f || (i == 0 && j == 0) || (i == 0 && j == 1) || (i == 1 && j == 0))
 				{
-					if (!(UnityEngine.Random.value <= 0.85f))
+					if (UnityEngine.Random.value > 0.85f)
 					{
 						GameObject coinObject = null;
 						Coin coin = null;
@@ -87,7 +87,7 @@ public class GoatCode : MonoBehaviour
 						coin.counter = score;
 					}
 					// About 20% of placed blocks are falling blocks.
-					if (!(UnityEngine.Random.value <= 0.8f))
+					if (UnityEngine.Random.value > 0.8f)
 					{
 						gameObject = (GameObject)UnityEngine.Object.Instantiate(fallingPrefab, new Vector3(i, i + j, j), Quaternion.identity);
 						cube = (Cube)gameObject.GetComponent(typeof(Cube));
@@ -165,7 +165,7 @@ public class GoatCode : MonoBehaviour
 		{
 			dead = true;
 		}
-		if (!dead && !(Time.time - startTime <= 0.333f) && mapInt[goatMapPosX, goatMapPosZ] > 0)
+		if (!dead && Time.time - startTime > 0.333f && mapInt[goatMapPosX, goatMapPosZ] > 0)
 		{
 			move = false;
 			transform.parent.position = dest;
@@ -187,7 +187,7 @@ public class GoatCode : MonoBehaviour
 		}
 		// isKinematic works as a run-once guard: the death effects and saves happen on one frame
 		// only.
-		if (!(!dead || !(Time.time - startTime > 0.1f)) && rigidbody.isKinematic)
+		if (dead && Time.time - startTime > 0.1f && rigidbody.isKinematic)
 		{
 			rigidbody.isKinematic = false;
 			rigidbody.useGravity = true;
@@ -215,7 +215,7 @@ public class GoatCode : MonoBehaviour
 		if (Input.touchCount > 0)
 		{
 			Touch touch = Input.GetTouch(0);
-			if (!(touch.position.x <= Screen.width / 2))
+			if (touch.position.x > Screen.width / 2)
 			{
 				animSM.SetBool("JumpLeft", true);
 			}
@@ -223,7 +223,7 @@ public class GoatCode : MonoBehaviour
 			{
 				animSM.SetBool("JumpRight", true);
 			}
-			if (!(touch.position.y >= Screen.height / 5))
+			if (touch.position.y < Screen.height / 5)
 			{
 				down = true;
 			}
@@ -310,13 +310,13 @@ public class GoatCode : MonoBehaviour
 				}
 				touchLast = Input.GetTouch(0);
 			}
-			if ((Input.touchCount == 0 && touchLastFrame) || (touchLastFrame && !(Vector2.SqrMagnitude(touchStart.position - touchLast.position) <= 500f)))
+			if ((Input.touchCount == 0 && touchLastFrame) || (touchLastFrame && Vector2.SqrMagnitude(touchStart.position - touchLast.position) > 500f))
 			{
 				touchLastFrame = false;
-				if (!(Vector2.SqrMagnitude(touchStart.position - touchLast.position) <= 500f))
+				if (Vector2.SqrMagnitude(touchStart.position - touchLast.position) > 500f)
 				{
 					// Moving right means JumpLeft, and moving down means down.
-					if (!(touchStart.position.x >= touchLast.position.x))
+					if (touchStart.position.x < touchLast.position.x)
 					{
 						animSM.SetBool("JumpLeft", true);
 					}
@@ -324,7 +324,7 @@ public class GoatCode : MonoBehaviour
 					{
 						animSM.SetBool("JumpRight", true);
 					}
-					if (!(touchStart.position.y <= touchLast.position.y))
+					if (touchStart.position.y > touchLast.position.y)
 					{
 						down = true;
 					}
@@ -335,7 +335,7 @@ public class GoatCode : MonoBehaviour
 				}
 				else
 				{
-					if (!(touchLast.position.x <= Screen.width / 2))
+					if (touchLast.position.x > Screen.width / 2)
 					{
 						animSM.SetBool("JumpLeft", true);
 						down = false;
@@ -346,7 +346,7 @@ public class GoatCode : MonoBehaviour
 						down = false;
 					}
 					// For a tap in this mode, the down zone is the bottom sixth of the screen.
-					if (!(touchLast.position.y >= Screen.height / 6))
+					if (touchLast.position.y < Screen.height / 6)
 					{
 						down = true;
 					}

@@ -75,7 +75,7 @@ public class Level : MonoBehaviour
 			{
 				map[x, z] = 1;
 				// About 80% plain blocks, 20% falling blocks raised by 0.4.
-				if (!(UnityEngine.Random.value >= 0.8f))
+				if (UnityEngine.Random.value < 0.8f)
 				{
 					gameObject = (GameObject)UnityEngine.Object.Instantiate(blockPrefab, new Vector3(x - 50, 0f, z - 50), Quaternion.identity);
 					cube = (Cube)gameObject.GetComponent(typeof(Cube));
@@ -89,7 +89,7 @@ public class Level : MonoBehaviour
 				}
 				gameObject.transform.parent = transform;
 				// About 1.3% of new blocks get a coin.
-				if (!(UnityEngine.Random.value <= 0.987f))
+				if (UnityEngine.Random.value > 0.987f)
 				{
 					coinObject = (GameObject)UnityEngine.Object.Instantiate(coinPrefab, new Vector3(x - 50, 0.8f, z - 50), Quaternion.identity);
 					coinObject.transform.Rotate(new Vector3(90f, 0f, 0f));

@@ -27,7 +27,7 @@ public class QBertLevel : MonoBehaviour
 			for (int j = 0; j < 10; j++)
 			{
 				GameObject gameObject = null;
-				if (!(UnityEngine.Random.value >= 0.9f))
+				if (UnityEngine.Random.value < 0.9f)
 				{
 					gameObject = (GameObject)UnityEngine.Object.Instantiate(blockPrefab, new Vector3(i, i + j, j), Quaternion.identity);
 					gameObject.transform.parent = transform;
