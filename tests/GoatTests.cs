@@ -7,7 +7,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// The goat's jobs, played on scene 0 as the example builds it, with no saved values.
+/// What the goat does, played on scene 0 as the example builds it, with no saved values.
 /// </summary>
 public class GoatTests
 {
